@@ -30,6 +30,9 @@ public static int TheGameNumber = 0;
         }
 
         ShopManager.MainSceneLoaded = true;
+
+        DanScript.danScripts = new System.Collections.Generic.List<DanScript>();
+        PlatformBeat.PlatformBeatScripts = new System.Collections.Generic.List<PlatformBeat>();
     }
 
     void Start () {

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DiamondScript : MonoBehaviour {
+
+    public void DestroyDiamond()
+    {
+        Destroy(gameObject);
+    }
+}
