@@ -31,36 +31,21 @@ public static class Program
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         try
         {
-            switch (w.FirstOrDefault())
+            switch (w[0])
             {
-                case "frames":
-                    for (int i = int.Parse(w[1]); i > 0; i--) Engine.Frame();
-                    return "";
-                case "tap":
-                    Engine.Frame(press: true, mouse: new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0));
-                    return "";
-                case "swipe":
-                    for (int i = int.Parse(w[2]); i > 0; i--) Engine.Frame(hold: true, mouseX: float.Parse(w[1]));
-                    return "";
-                case "key":
-                    Engine.Frame(key: Enum.Parse<KeyCode>(w[1], true));
-                    return "";
-                case "click":
-                    return Click(w[1], w[2]);
-                case "load":
-                    Engine.LoadScene(w[1]);
-                    return "";
+                case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Engine.Frame(); return "";
+                case "tap": Engine.Frame(press: true, mouse: new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0)); return "";
+                case "swipe": for (int i = int.Parse(w[2]); i > 0; i--) Engine.Frame(hold: true, mouseX: float.Parse(w[1])); return "";
+                case "key": Engine.Frame(key: Enum.Parse<KeyCode>(w[1], true)); return "";
+                case "click": return Click(w[1], w[2]);
+                case "load": Engine.LoadScene(w[1]); return "";
                 // A saved setting that parts outside this code write (a value with a point is a float).
                 case "set":
                     if (w[2].Contains('.')) PlayerPrefs.SetFloat(w[1], float.Parse(w[2]));
                     else PlayerPrefs.SetInt(w[1], int.Parse(w[2]));
                     return "";
-                case "pass":
-                case "hit":
-                case "gem":
-                    return Contact(w[0]);
-                case "show":
-                    return Show();
+                case "pass": case "hit": case "gem": return Contact(w[0]);
+                case "show": return Show();
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is KeyNotFoundException) { }

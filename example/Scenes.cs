@@ -24,12 +24,14 @@ public static class Scenes
         return g;
     }
 
-    static MeshRenderer Look(GameObject g, Color color, bool shown = true)
+    // A shown or hidden mesh in the given colour, and a collider where things touch it.
+    static GameObject Look(GameObject g, Color color, bool shown = true, bool collider = true)
     {
         var r = g.AddComponent<MeshRenderer>();
         r.material.color = color;
         r.enabled = shown;
-        return r;
+        if (collider) g.AddComponent<Collider>();
+        return g;
     }
 
     static Text Label(string name, GameObject parent, string text = "")
@@ -43,7 +45,7 @@ public static class Scenes
     static void Balls(GameObject g)
     {
         var balls = g.AddComponent<BallPropertiesManager>();
-        balls.ballRenderer = Look(g, BallColors[0]);
+        balls.ballRenderer = Look(g, BallColors[0]).GetComponent<MeshRenderer>();
         balls.ballProperties = new BallProperties[BallColors.Length];
         for (int i = 0; i < BallColors.Length; i++)
             balls.ballProperties[i] = new BallProperties { price = i * 50, color = BallColors[i] };
@@ -59,23 +61,16 @@ public static class Scenes
 
     static GameObject Platform(int type)
     {
-        var p = Make("Platform" + type);
-        Look(p, grey);
-        p.AddComponent<Collider>();
+        var p = Look(Make("Platform" + type), grey);
         p.AddComponent<PlatformBeat>();
         var script = p.AddComponent<PlatformScript>();
         script.platformType = type;
         script.BrokensHolder = Make("Pieces", p).transform;
         for (int i = 0; i < 2; i++)
-            Look(Make("Piece" + i, script.BrokensHolder.gameObject), grey, false).gameObject.AddComponent<BrokenPeice>();
+            Look(Make("Piece" + i, script.BrokensHolder.gameObject), grey, false, false).AddComponent<BrokenPeice>();
         script.DanHolder = Make("Dans", p).transform;
         for (int i = 0; i < 2 + type % 2; i++)
-        {
-            var dan = Make("Dan" + i, script.DanHolder.gameObject);
-            dan.AddComponent<DanScript>();
-            dan.AddComponent<Collider>();
-            Look(dan, red);
-        }
+            Look(Make("Dan" + i, script.DanHolder.gameObject), red).AddComponent<DanScript>();
         return Engine.Prefab(p);
     }
 
@@ -104,22 +99,15 @@ public static class Scenes
         generator.RenderCount = 4;
         generator.CylindersParent = Make("Cylinders", level).transform;
         generator.PlatformsParent = Make("Platforms", level).transform;
-        generator.PillarList = new List<Transform>();
-        generator.PlatformList = new List<Transform>();
-        generator.PlatformsToBeAdded = new List<Transform>();
-        var pillar = Make("Pillar");
-        Look(pillar, grey);
-        generator.PillarPrefab = Engine.Prefab(pillar);
-        var final = Make("FinalPlatform");
+        generator.PillarList = new();
+        generator.PlatformList = new();
+        generator.PlatformsToBeAdded = new();
+        generator.PillarPrefab = Engine.Prefab(Look(Make("Pillar"), grey, true, false));
+        var final = Look(Make("FinalPlatform"), cyan);
         final.tag = "Finish";
-        final.AddComponent<Collider>();
-        Look(final, cyan);
         generator.FinalPlatformPrefab = Engine.Prefab(final);
-        var diamond = Make("Diamond");
-        diamond.AddComponent<DiamondScript>();
-        diamond.AddComponent<Collider>();
-        Look(diamond, cyan);
-        generator.DiamondPrefab = Engine.Prefab(diamond);
+        generator.DiamondPrefab = Engine.Prefab(Look(Make("Diamond"), cyan));
+        generator.DiamondPrefab.AddComponent<DiamondScript>();
         generator.PlatformPrefabs = new GameObject[4];
         for (int type = 0; type < 4; type++) generator.PlatformPrefabs[type] = Platform(type);
 
@@ -129,13 +117,11 @@ public static class Scenes
         ballScript.cameraOffset = 3;
         ballScript.platformsParent = generator.PlatformsParent;
         Balls(ball);
-        ball.AddComponent<Collider>();
 
         var score = Make("ScoreManager").AddComponent<ScoreManager>();
         score.scoreText = Label("Score", score.gameObject, "0");
-        var panel = Make("LevelCompletePanel", null, true, false);
+        var panel = ballScript.levelCompletePanel = Make("LevelCompletePanel", null, true, false);
         panel.AddComponent<LevelCompletePanelScript>().totalDiamonds = Label("TotalDiamonds", panel);
-        ballScript.levelCompletePanel = panel;
         Make("Ads").AddComponent<AdsManager>().gamesPerAd = 3;
         Colours();
 
@@ -155,23 +141,17 @@ public static class Scenes
         Make("Splash", null, true).AddComponent<SelfDestruct>().destroyTime = 1;
     }
 
-    static GameObject Notice(string name, string text)
-    {
-        var notice = Make(name, null, true);
-        notice.AddComponent<Text>().text = text;
-        return Engine.Prefab(notice);
-    }
+    static GameObject Notice(string name, string text) => Engine.Prefab(Label(name, null, text).gameObject);
 
     static void Shop()
     {
         var shop = Make("Shop").AddComponent<ShopManager>();
-        shop.mainCanvas = Make("MainCanvas", null, true);
+        var main = shop.mainCanvas = Make("MainCanvas", null, true);
         shop.freeDiamondCanvas = Make("FreeDiamondCanvas", null, true);
         shop.IAPCanvas = Make("IAPCanvas", null, true);
         shop.DonationCanvas = Make("DonationCanvas", null, true);
-        shop.ThanksCanvas = Make("ThanksCanvas", null, true);
+        var thanksCanvas = shop.ThanksCanvas = Make("ThanksCanvas", null, true);
         shop.Above13Canvas = Make("Above13Canvas", null, true);
-        var main = shop.mainCanvas;
         shop.shopCanvas = (RectTransform)main.transform;
         shop.ballNumber = Label("BallNumber", main);
         shop.lockCube = Make("LockCube", main);
@@ -188,12 +168,8 @@ public static class Scenes
         shop.Notif_notEnough = Notice("NotEnough", "NOT ENOUGH DIAMONDS");
         shop.Notif_notEnough.AddComponent<SelfDestruct>().destroyTime = 2;
         Balls(Make("Preview"));
+        Make("IAP").AddComponent<RemoveAdsManager>().gameObject.AddComponent<IAPManager>();
 
-        var iap = Make("IAP");
-        iap.AddComponent<RemoveAdsManager>();
-        iap.AddComponent<IAPManager>();
-
-        var thanksCanvas = shop.ThanksCanvas;
         var thanks = thanksCanvas.AddComponent<ThanksDonationScript>();
         thanks.canvas_ = (RectTransform)thanksCanvas.transform;
         thanks.ClaimRewardButton = Make("Claim", thanksCanvas, true);

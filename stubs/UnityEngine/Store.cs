@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public static class Store
 {
     internal static bool pays;
-    public static readonly List<string> asked = new List<string>();
+    public static readonly List<string> asked = new();
 
     // True when the purchase is paid.
     public static bool Purchase(string product)
