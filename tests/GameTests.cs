@@ -42,7 +42,7 @@ public class GameTests : Play
         Transform first = Platforms.Single().transform;
         Assert.Equal((3, 55f), (first.GetComponent<PlatformScript>().platformType, first.localRotation.eulerAngles.y));
 
-        // Each step is reset when it is placed, reused or not.
+        // Each step is reset when it is placed, reused or not; level 1 admits only the first dan, or none.
         var steps = new Dictionary<float, Transform>();
         while (!Ball.LevelCompleteState)
         {
@@ -51,7 +51,7 @@ public class GameTests : Play
                 Assert.True(p.GetComponent<MeshRenderer>().enabled);
                 Assert.All(p.BrokensHolder.GetComponentsInChildren<MeshRenderer>(), r => Assert.False(r.enabled));
                 Assert.All(p.GetComponentsInChildren<Collider>(), c => Assert.True(c.enabled));
-                Assert.InRange(p.DanHolder.GetComponentsInChildren<DanScript>().Length, 0, 1);
+                Assert.All(p.DanHolder.GetComponentsInChildren<DanScript>(), d => Assert.Equal("Dan0", d.gameObject.name));
                 Assert.InRange(p.GetComponentsInChildren<DiamondScript>().Length, 0, 1);
                 steps[p.transform.position.y] = p.transform;
             }
@@ -102,20 +102,24 @@ public class GameTests : Play
     [Fact]
     public void TapInTheBottomThirdRestartsAfterDeath()
     {
-        Run("set TheGameNo 2");
         Start();
         bgMusicManager.Instance.SetVolume(0.5f);
         Die();
         Run("tap 540 100", "frames 20", "tap 540 1000", "frames 2");
         Assert.True(Ball.DeadState);
         Run("tap 540 100", "frames 60");
-        Assert.Equal(4, Pref("TheGameNo"));
+        Assert.Equal(2, Pref("TheGameNo"));
         Assert.False(Ball.DeadState);
         Assert.Equal(0, ScoreManager.currentScore);
         Assert.Equal(1, Find("Music").GetComponent<AudioSource>().volume);
-        Assert.Equal(1, AdService.interstitialsShown);
+        Assert.Equal(0, AdService.interstitialsShown);
 
-        // Game 6 would show an ad too, but ads were removed.
+        // Game 3 of every 3 shows an ad; game 6 would too, but ads were removed.
+        Run("set TheGameNo 2");
+        Start();
+        Die();
+        Run("frames 20", "tap 540 100");
+        Assert.Equal(1, AdService.interstitialsShown);
         Run("set TheGameNo 5", "set removeAds 1");
         Start();
         Die();
