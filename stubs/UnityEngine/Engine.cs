@@ -117,7 +117,7 @@ public static class Engine
     static void StartDue()
     {
         foreach (Behaviour b in Running().Where(b => !b.started).ToList())
-            if (Runs(b) && !b.started) { b.started = true; Send(b, "Start"); }
+            if (Runs(b)) { b.started = true; Send(b, "Start"); }
     }
 
     // Awake, then OnEnable, for the components of active objects that are not yet awake or enabled.
@@ -135,8 +135,12 @@ public static class Engine
 
     internal static void Disable(GameObject root)
     {
-        foreach (Behaviour b in root.Subtree().SelectMany(g => g.components).OfType<Behaviour>().ToList())
-            if (b.live) { b.live = false; Send(b, "OnDisable"); }
+        foreach (Behaviour b in root.Subtree().SelectMany(g => g.components).OfType<Behaviour>().ToList()) Disable(b);
+    }
+
+    internal static void Disable(Behaviour b)
+    {
+        if (b.live) { b.live = false; Send(b, "OnDisable"); }
     }
 
     internal static void Destroy(Object o, float t)
@@ -160,7 +164,7 @@ public static class Engine
         }
         else
         {
-            if (o is Behaviour b && b.live) { b.live = false; Send(b, "OnDisable"); }
+            if (o is Behaviour b) Disable(b);
             o.destroyed = true;
         }
     }

@@ -108,7 +108,7 @@ public class Behaviour : Component
             if (on == value) return;
             on = value;
             if (value) Engine.Wake(gameObject);
-            else if (live) { live = false; Engine.Send(this, "OnDisable"); }
+            else Engine.Disable(this);
         }
     }
 
