@@ -26,6 +26,7 @@ public class ManualBeatManager : MonoBehaviour {
         if (audioSource != null) {
             audioSource.Play ();
         }
+        synctimeIdx = 0;
 
         Invoke("BeatLooper", offsetTime);
 

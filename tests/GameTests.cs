@@ -167,6 +167,9 @@ public class GameTests : Play
         Assert.False(music.isPlaying);
         Run("frames 60");
         Assert.True(music.isPlaying);
+        // The sync point at 10 s fires again in the second cycle.
+        Run("frames 555");
+        Assert.True(platform.material.color.r > 0.9f);
     }
 
     [Fact]
