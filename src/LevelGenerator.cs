@@ -50,7 +50,7 @@ public class LevelGenerator : MonoBehaviour {
 	void InitialisePillars()
 	{	
 		for (int i = 0; i < RenderCount; i++) {
-			GameObject pillar = Instantiate (PillarPrefab) as GameObject;
+			GameObject pillar = Instantiate (PillarPrefab);
 			pillar.transform.SetParent (CylindersParent);
 			PillarList.Add (pillar.transform);
 		}
@@ -169,7 +169,7 @@ public class LevelGenerator : MonoBehaviour {
 				platformPrefab = prefab;
 			}
 		}
-		GameObject platform_Created = Instantiate (platformPrefab) as GameObject;
+		GameObject platform_Created = Instantiate (platformPrefab);
 		platform_Created.transform.SetParent (PlatformsParent);
 
 		PlatformsToBeAdded.Add (platform_Created.transform);
@@ -188,7 +188,7 @@ public class LevelGenerator : MonoBehaviour {
 
 	void GenerateFinalPlatform()
 	{
-		GameObject finalPlatform = Instantiate (FinalPlatformPrefab) as GameObject;
+		GameObject finalPlatform = Instantiate (FinalPlatformPrefab);
 		finalPlatform.transform.SetParent (PlatformsParent);
 
 		finalPlatform.transform.position = new Vector3 (0, nextTarget, 0);
@@ -198,7 +198,7 @@ public class LevelGenerator : MonoBehaviour {
 	Transform CheckDiamond()
 	{
 		if (Random.value < difficultyManager.diamondFrequency) {
-			GameObject diamond = Instantiate (DiamondPrefab) as GameObject;
+			GameObject diamond = Instantiate (DiamondPrefab);
 
 			return diamond.transform;
 		}

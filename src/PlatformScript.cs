@@ -18,7 +18,7 @@ public class PlatformScript : MonoBehaviour {
         maxDifficulty = DanHolder.childCount-1;
 
 
-		difficultyManager = (DifficultyManager)FindObjectOfType(typeof(DifficultyManager));
+		difficultyManager = FindObjectOfType<DifficultyManager>();
 	}
 
     /// <summary>

@@ -40,7 +40,7 @@ public class ScoreManager : MonoBehaviour {
 
     void MakeAnimScore(int addedScore)
     {
-        GameObject ScoreText_Obj = Instantiate(ScoreAddedPrefab) as GameObject;
+        GameObject ScoreText_Obj = Instantiate(ScoreAddedPrefab);
 
         RectTransform canvasObjRect = ScoreText_Obj.GetComponent<RectTransform>();
         Text canvasText = canvasObjRect.GetChild(0).GetComponent<Text>();

@@ -248,7 +248,7 @@ public class ShopManager : MonoBehaviour {
 	 void ShowNotif_NotEnough(Vector3 pos, GameObject notif_Prefab)
 	{
 
-		GameObject ui_object = Instantiate (notif_Prefab) as GameObject;
+		GameObject ui_object = Instantiate (notif_Prefab);
 		RectTransform _ = ui_object.GetComponent<RectTransform> ();
 		_.SetParent (shopCanvas);
 		_.localPosition = pos;

@@ -40,7 +40,7 @@ public class ThanksDonationScript : MonoBehaviour {
 	void ShowNotif(Vector3 pos, GameObject notif_Prefab)
 	{
 
-		GameObject ui_object = Instantiate (notif_Prefab) as GameObject;
+		GameObject ui_object = Instantiate (notif_Prefab);
 		RectTransform _ = ui_object.GetComponent<RectTransform> ();
 		_.SetParent (canvas_, false);
 		_.localPosition = pos;

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine, not the engine: objects, components and the transform hierarchy,
 // with only what the game's scripts call. The lifecycle and scenes are run by Engine.cs.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -22,7 +21,6 @@ public class Object
     public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Clone((GameObject)(Object)original);
     public static T[] FindObjectsOfType<T>() => Engine.Live().OfType<T>().ToArray();
     public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
-    public static Object FindObjectOfType(Type t) => Engine.Live().FirstOrDefault(t.IsInstanceOfType);
 }
 
 public class GameObject : Object
