@@ -88,7 +88,7 @@ public class ShopManager : MonoBehaviour {
     // Use this for initialization
     void Start () {
 		ballPropertiesManager = FindObjectOfType<BallPropertiesManager> ();
-        UnclockAndSelectFirst();
+        UnlockAndSelectFirst();
         UpdateShop();
 	}
 
@@ -236,7 +236,7 @@ public class ShopManager : MonoBehaviour {
     /// <summary>
     /// Ball 0 is free. On the first run it is unlocked and selected without cost.
     /// </summary>
-    void UnclockAndSelectFirst()
+    void UnlockAndSelectFirst()
     {
         if (PlayerPrefs.GetInt("b_id_0", 2) == 2) {
             PlayerPrefs.SetInt("b_id_0", 0);
@@ -249,10 +249,10 @@ public class ShopManager : MonoBehaviour {
 	{
 
 		GameObject ui_object = Instantiate (notif_Prefab);
-		RectTransform _ = ui_object.GetComponent<RectTransform> ();
-		_.SetParent (shopCanvas);
-		_.localPosition = pos;
-		_.localScale = Vector3.one;
+		RectTransform notifTransform = ui_object.GetComponent<RectTransform> ();
+		notifTransform.SetParent (shopCanvas);
+		notifTransform.localPosition = pos;
+		notifTransform.localScale = Vector3.one;
 
 	}
 

@@ -41,10 +41,10 @@ public class ThanksDonationScript : MonoBehaviour {
 	{
 
 		GameObject ui_object = Instantiate (notif_Prefab);
-		RectTransform _ = ui_object.GetComponent<RectTransform> ();
-		_.SetParent (canvas_, false);
-		_.localPosition = pos;
-		_.localScale = Vector3.one;
+		RectTransform notifTransform = ui_object.GetComponent<RectTransform> ();
+		notifTransform.SetParent (canvas_, false);
+		notifTransform.localPosition = pos;
+		notifTransform.localScale = Vector3.one;
 
 	}
 }
