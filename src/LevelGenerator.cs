@@ -198,9 +198,7 @@ public class LevelGenerator : MonoBehaviour {
 	Transform CheckDiamond()
 	{
 		if (Random.value < difficultyManager.diamondFrequency) {
-			GameObject diamond = Instantiate (DiamondPrefab);
-
-			return diamond.transform;
+			return Instantiate (DiamondPrefab).transform;
 		}
 		return null;
 	}

@@ -123,8 +123,7 @@ public static int TheGameNumber = 0;
 
     void CheckIfToShowAd()
     {
-        AdsManager adsManger = FindObjectOfType<AdsManager>();
-        adsManger.CheckShowAd();
+        FindObjectOfType<AdsManager>().CheckShowAd();
     }
 
     void TapToNextLevel()
